@@ -307,6 +307,7 @@ public class Purchaser : MonoBehaviour, IStoreListener
 			} 
 		}
 
+		RestorePurchases();
 		restore = false;
 	}
 
