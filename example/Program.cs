@@ -106,10 +106,18 @@ public static class Program
             }
             ParameterInfo[] parameters = method.GetParameters();
             object[] args = parameters.Length == 0 ? null : new object[] { Convert.ChangeType(arg, parameters[0].ParameterType, CultureInfo.InvariantCulture) };
-            object result = method.Invoke(mb, args);
-            if (method.ReturnType != typeof(void))
+            try
             {
-                Console.WriteLine(methodName + " -> " + result);
+                object result = method.Invoke(mb, args);
+                if (method.ReturnType != typeof(void))
+                {
+                    Console.WriteLine(methodName + " -> " + result);
+                }
+            }
+            catch (TargetInvocationException e)
+            {
+                // エンジンと同じくログに出して続ける
+                Console.WriteLine(e.InnerException.GetType().Name + ": " + e.InnerException.Message);
             }
             return;
         }
