@@ -9,9 +9,9 @@ using System.Text.Json;
 
 namespace UnityEngine.Purchasing
 {
-    public enum FakeStoreUIMode { Default, StandardUser, DeveloperUser }
-    public enum ProductType { Consumable, NonConsumable, Subscription }
-    public enum PurchaseProcessingResult { Complete, Pending }
+    public enum FakeStoreUIMode { StandardUser }
+    public enum ProductType { NonConsumable }
+    public enum PurchaseProcessingResult { Complete }
     public enum PurchaseFailureReason { PurchasingUnavailable }
     public enum InitializationFailureReason { PurchasingUnavailable }
 
