@@ -7,7 +7,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+    public enum SendMessageOptions { DontRequireReceiver }
 
     public class Object
     {
@@ -76,11 +76,6 @@ namespace UnityEngine
             {
                 Engine.objects.Add(this);
             }
-        }
-
-        public GameObject gameObject
-        {
-            get { return this; }
         }
 
         public bool activeInHierarchy
@@ -161,14 +156,10 @@ namespace UnityEngine
 
         public void BroadcastMessage(string methodName, SendMessageOptions options)
         {
-            bool received = Engine.Call(this, methodName, null);
+            Engine.Call(this, methodName, null);
             foreach (Transform child in transform.children.ToArray())
             {
-                child.gameObject.BroadcastMessage(methodName, SendMessageOptions.DontRequireReceiver);
-            }
-            if (!received && options == SendMessageOptions.RequireReceiver)
-            {
-                Debug.Log("BroadcastMessage " + methodName + " has no receiver!");
+                child.gameObject.BroadcastMessage(methodName, options);
             }
         }
     }
