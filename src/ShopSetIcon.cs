@@ -29,8 +29,7 @@ public class ShopSetIcon : MonoBehaviour
         if (gameManagerScript.GetNowMoney() < gameManagerScript.GetShopNeedMoney(buttonType) &&
                     gameManagerScript.GetShopState(buttonType) == GameManager.SHOP_STATE.OPEN)
         {
-            // Only dims the button here; the dimming is never cleared by a later money gain, only
-            // when the item unlocks.
+            // Dims the button here; Update clears it once the money is enough.
             colorDownObj.GetComponent<SpriteRenderer>().enabled = true;
         }
 
@@ -90,6 +89,11 @@ public class ShopSetIcon : MonoBehaviour
             // Same check as Start, so an item that unlocks without enough money dims on the same
             // frame it opens.
             colorDownObj.GetComponent<SpriteRenderer>().enabled = true;
+        }
+        //お金が足りたら薄くしたのを戻す
+        else if (gameManagerScript.GetShopState(buttonType) == GameManager.SHOP_STATE.OPEN)
+        {
+            colorDownObj.GetComponent<SpriteRenderer>().enabled = false;
         }
     }
 

@@ -43,6 +43,10 @@ public class ShopTests : GameTest
         Assert.Null(GameObject.Find("shop_condition3"));
         Assert.True(Get<SpriteRenderer>("shop_dim3").enabled);
         Assert.Equal(GameManager.SHOP_STATE.LOCK, gameManager.GetShopState(4));
+
+        gameManager.AddMoney(30);
+        Engine.Step();
+        Assert.False(Get<SpriteRenderer>("shop_dim3").enabled);
     }
 }
 
