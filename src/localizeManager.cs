@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.IO;
 using System;
+using System.Text.RegularExpressions;
 
 public class localizeManager : MonoBehaviour {
 
@@ -9,6 +10,8 @@ public class localizeManager : MonoBehaviour {
     int languageCount = 4;
 
     private char slpitCode = ',';
+    //ダブルコーテーションの外のカンマだけで区切る
+    private string splitPattern = ",(?=(?:[^\"]*\"[^\"]*\")*[^\"]*$)";
 
     [Serializable]
     public class LocalizeString {
@@ -106,7 +109,7 @@ public class localizeManager : MonoBehaviour {
 
     void parseLine(string line)
     {
-        string[] splitLine = line.Split (new char[]{ slpitCode });
+        string[] splitLine = Regex.Split (line, splitPattern);
 
         LocalizeString ls = new LocalizeString ();
         ls.ID = GetStringFromSplitLine (splitLine, 0);
@@ -189,7 +192,7 @@ public class localizeManager : MonoBehaviour {
 
 
             //テキスト欄に改行（エンターキー入力）があった場合、パースエラーを起こしてしまうので再パースしております。
-            int comaCnt = Array.FindAll (lineStr.ToCharArray (), x => x == slpitCode).Length;
+            int comaCnt = Regex.Matches (lineStr, splitPattern).Count;
             // Joins following lines until the comma count fits; at end of file the partial row is
             // still parsed.
             while (comaCnt != languageCount * 2)
@@ -204,7 +207,7 @@ public class localizeManager : MonoBehaviour {
                 lineStr += "\r\n";
                 lineStr += nextLine;
 
-                comaCnt = Array.FindAll (lineStr.ToCharArray (), x => x == slpitCode).Length;
+                comaCnt = Regex.Matches (lineStr, splitPattern).Count;
             }
 
 

@@ -131,14 +131,14 @@ public class LocalizationTests : GameTest
     [Fact]
     public void TheTableIsReadInTheCurrentLanguage()
     {
-        Language("TWN", "QUOTED,\"「引用」、です\",,q,,q,,q,\nLINES,上\n下,,m,,m,,m,\nEMPTY,,,e,,e,,e,\n");
+        Language("TWN", "QUOTED,\"「引用」, です\",,q,,q,,q,\nLINES,上\n下,,m,,m,,m,\nEMPTY,,,e,,e,,e,\n");
         Start();
         localizeManager localize = Get<localizeManager>("localizeManager");
         Assert.Equal(localizeManager.LANGUAGE.TWN, localizeManager.currentLanguage);
         Assert.Equal("購買", localize.GetString("STR_BUY"));
 
         localizeManager.currentLanguage = localizeManager.LANGUAGE.JPN;
-        Assert.Equal("「引用」、です", localize.GetString("QUOTED"));
+        Assert.Equal("「引用」, です", localize.GetString("QUOTED"));
         Assert.Equal("上\r\n下", localize.GetString("LINES"));
         Assert.Matches(@"^\(null\)\d+$", localize.GetString("EMPTY"));
         Assert.Throws<KeyNotFoundException>(() => localize.GetString("STR_NONE"));
