@@ -9,17 +9,20 @@ public class AdFiveAd : MonoBehaviour
     public string AndroidSlotID;
 
     private FiveAdInterstitial interstitial;
+    private string slotID;
     public bool isTest = true;
     // Use this for initialization
     void Start()
     {
-        FiveAdConfig config = new FiveAdConfig(AndroidAppID);
+        bool iOS = Application.platform == RuntimePlatform.IPhonePlayer;
+        FiveAdConfig config = new FiveAdConfig(iOS ? iOSAppID : AndroidAppID);
         config.formats.Add(FiveAdFormat.Interstitial);
         config.isTest = isTest;
         FiveAd.Initialize(config, GameObject.Find("FiveAdObj"));
         FiveAd.EnableLoading(true);
 
-        interstitial = new FiveAdInterstitial(AndroidSlotID);
+        slotID = iOS ? iOSSlotID : AndroidSlotID;
+        interstitial = new FiveAdInterstitial(slotID);
         interstitial.SetListener(new Listener());
         // Preloads so an ad can be ready by the first request.
         interstitial.LoadAd();
@@ -48,9 +51,15 @@ public class AdFiveAd : MonoBehaviour
             bool returnValue = interstitial.Show();
         }
 
-        // A fresh slot is created and starts loading on every call, shown or not, so the next
+        // 読み込み中の枠はそのまま待つ
+        if (interstitial.GetState() == FiveAdState.LOADING)
+        {
+            return;
+        }
+
+        // Otherwise a fresh slot is created and starts loading, shown or not, so the next
         // request has an ad in progress.
-        interstitial = new FiveAdInterstitial(AndroidSlotID);
+        interstitial = new FiveAdInterstitial(slotID);
         interstitial.SetListener(new Listener());
         interstitial.LoadAd();
     }

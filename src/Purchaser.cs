@@ -33,8 +33,9 @@ public class Purchaser : MonoBehaviour, IStoreListener
 	static string kProductIDNonConsumable4 = string.Empty;
 	static string kProductIDNonConsumable5 = string.Empty;
 
-	bool isTap;//連打対策
-	bool restore; //リストア中かどうか
+	// static: after a scene reload the store still answers the first instance
+	static bool isTap;//連打対策
+	static bool restore; //リストア中かどうか
 	bool normalStore;
 
 
@@ -376,7 +377,7 @@ public class Purchaser : MonoBehaviour, IStoreListener
 		// analytics. This keeps restored or replayed purchases from counting as revenue twice.
 		if(!restore && isTap && !_isDouble)
 		{
-			string transValue = args.purchasedProduct.metadata.localizedPrice.ToString();
+			string transValue = args.purchasedProduct.metadata.localizedPrice.ToString(System.Globalization.CultureInfo.InvariantCulture);
 			Dictionary<string, string> eventValue = new Dictionary<string, string>();
 			eventValue.Add ("af_revenue", transValue);
 			eventValue.Add("af_currency", args.purchasedProduct.metadata.isoCurrencyCode);
@@ -697,14 +698,12 @@ public class Purchaser : MonoBehaviour, IStoreListener
 	{
 		
 	
-		if(Application.internetReachability == NetworkReachability.NotReachable)
+		if(Application.internetReachability == NetworkReachability.NotReachable || !IsInitialized())
 		{
 			return " ";
 		}
 		
-		string[] moneyArray = m_StoreController.products.all [index].metadata.localizedPriceString.Split ('.');
-		
-		return moneyArray [0] + " "+buyText;
+		return m_StoreController.products.all [index].metadata.localizedPriceString + " "+buyText;
 	}
 
 	/// <summary>

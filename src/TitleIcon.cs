@@ -199,8 +199,7 @@ public class TitleIcon : MonoBehaviour
 
     public void TapAppli()
     {
-        // Only the Android address is sent; the iOS one is localized but never used here.
-        GameObject.Find("postSNS").SendMessage("ExecURL2", androidAddress);
+        GameObject.Find("postSNS").SendMessage("ExecURL2", Application.platform == RuntimePlatform.IPhonePlayer ? iphoneAddress : androidAddress);
     }
 
     public void TapLine()

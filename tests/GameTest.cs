@@ -26,6 +26,7 @@ public abstract class GameTest : IDisposable
         Resources.path = shipped;
         // 前のテストのストアは引き継がない
         typeof(Purchaser).GetField("m_StoreController", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        typeof(Purchaser).GetField("isTap", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
         Console.SetOut(output);
     }
 

@@ -18,6 +18,21 @@ public class PurchaseTests : GameTest
         Buy(0);
         Assert.Equal(2, Count("[dialog] 購入できませんでした。 [OK]"));
         Assert.False(GameManager.isVIP);
+
+        // シーンを読み直しても、ストアは最初のインスタンスに答える
+        Object.Destroy(GameObject.Find("IAPManager"));
+        Engine.Step();
+        GameObject reloaded = new GameObject("IAPManager");
+        reloaded.SetActive(false);
+        Purchaser purchaser = reloaded.AddComponent<Purchaser>();
+        purchaser.buyText = "STR_BUY";
+        purchaser.restoreFinishText = "STR_RESTORE_FINISH";
+        purchaser.purchaseErrorText = "STR_PURCHASE_ERROR";
+        purchaser.connectErrorText = "STR_CONNECT_ERROR";
+        reloaded.SetActive(true);
+        Buy(0);
+        Buy(0);
+        Assert.Equal(4, Count("[dialog] 購入できませんでした。 [OK]"));
     }
 
     [Fact]
@@ -99,11 +114,13 @@ public class PurchaseTests : GameTest
     }
 
     [Fact]
-    public void ThePriceTextIsTheWholePartAndTheBuyTextAndBlankOffline()
+    public void ThePriceTextIsTheStoresPriceAndTheBuyTextAndBlankBeforeTheStoreAnswersOrOffline()
     {
-        Start();
+        GameScene.Build();
         Purchaser purchaser = Get<Purchaser>("IAPManager");
-        Assert.Equal("$2 購入", purchaser.GetMoneyNum(0));
+        Assert.Equal(" ", purchaser.GetMoneyNum(0));
+        Engine.Step();
+        Assert.Equal("$2.99 購入", purchaser.GetMoneyNum(0));
         Application.internetReachability = NetworkReachability.NotReachable;
         Assert.Equal(" ", purchaser.GetMoneyNum(0));
     }
@@ -124,5 +141,19 @@ public class AdTests : GameTest
         Engine.Step();
         ad.ShowInterstitial();
         Assert.Equal(2, Count("[ad] interstitial"));
+    }
+
+    [Fact]
+    public void OnAnIPhoneTheAdAndTheAppIconUseTheIOSIds()
+    {
+        Application.platform = RuntimePlatform.IPhonePlayer;
+        PlayerPrefs.SetInt("Zukan81", 1);
+        PlayerPrefs.SetInt("Zukan82", 1);
+        Start();
+        Engine.Step();
+        Get<AdFiveAd>("FiveAdObj").ShowInterstitial();
+        Assert.Contains("[ad] interstitial ios-app-1/ios-slot-1", Out);
+        Tap("icon_Appli");
+        Assert.Contains("[browser] opens https://apps.apple.com/jp/app/", Out);
     }
 }
