@@ -9,7 +9,7 @@ public class localizeManager : MonoBehaviour {
 	int wordCount;
     int languageCount = 4;
 
-    private char slpitCode = ',';
+    private char splitCode = ',';
     //ダブルコーテーションの外のカンマだけで区切る
     private string splitPattern = ",(?=(?:[^\"]*\"[^\"]*\")*[^\"]*$)";
 
@@ -126,7 +126,7 @@ public class localizeManager : MonoBehaviour {
             wordDic [i].Add (ls.ID, word);
 
             // Words sit in every second column: four languages read columns 1, 3, 5, 7.
-            index += 1 + 1;
+            index += 2;
         }
 
         wordCount++;
@@ -170,18 +170,18 @@ public class localizeManager : MonoBehaviour {
         
         StringReader textReader = new StringReader (tx.text);
 
-        bool bParseError = true;
+        bool isFirstLine = true;
         while (textReader.Peek () > -1)
         {
             string lineStr = textReader.ReadLine ();
 
             //最初の行は読み飛ばす。その際、変数languageCountに言語数をセットする。
-            if (bParseError)
+            if (isFirstLine)
             {
-                bParseError = false;
+                isFirstLine = false;
 
                 //カンマが何コあるか
-                int splitCnt = Array.FindAll (lineStr.ToCharArray (), x => x == slpitCode).Length;
+                int splitCnt = Array.FindAll (lineStr.ToCharArray (), x => x == splitCode).Length;
 
                 //1行前に書かれている言語数を取得
                 languageCount = splitCnt / 2;
@@ -192,10 +192,10 @@ public class localizeManager : MonoBehaviour {
 
 
             //テキスト欄に改行（エンターキー入力）があった場合、パースエラーを起こしてしまうので再パースしております。
-            int comaCnt = Regex.Matches (lineStr, splitPattern).Count;
+            int commaCnt = Regex.Matches (lineStr, splitPattern).Count;
             // Joins following lines until the comma count fits; at end of file the partial row is
             // still parsed.
-            while (comaCnt != languageCount * 2)
+            while (commaCnt != languageCount * 2)
             {
                 string nextLine = textReader.ReadLine();
                 if (nextLine == null)
@@ -207,7 +207,7 @@ public class localizeManager : MonoBehaviour {
                 lineStr += "\r\n";
                 lineStr += nextLine;
 
-                comaCnt = Regex.Matches (lineStr, splitPattern).Count;
+                commaCnt = Regex.Matches (lineStr, splitPattern).Count;
             }
 
 
