@@ -25,7 +25,7 @@ public class TitleIcon : MonoBehaviour
     //ズカン当たり判定用
     public GameObject zukanManagerObj;
 
-    localizeManager locallizeManagerScript;
+    localizeManager localizeManagerScript;
 
     SpriteRenderer spriteRenderer;
 
@@ -49,7 +49,7 @@ public class TitleIcon : MonoBehaviour
     void Start()
     {
         Image image = GetComponent<Image>();
-        locallizeManagerScript = GameObject.Find("localizeManager").GetComponent<localizeManager>();
+        localizeManagerScript = GameObject.Find("localizeManager").GetComponent<localizeManager>();
 
         //現地語ならアイコン変える。ラインはなし
         switch (iconType)
@@ -95,10 +95,10 @@ public class TitleIcon : MonoBehaviour
         if (iconType == ICON_TYPE.Appli)
         {
             //ローカライズしてるので多言語対応完了
-            iphoneAddress = locallizeManagerScript.GetString(iphoneAddress);
+            iphoneAddress = localizeManagerScript.GetString(iphoneAddress);
             // The inspector values are localization keys, replaced here with the localized store
             // addresses.
-            androidAddress = locallizeManagerScript.GetString(androidAddress);
+            androidAddress = localizeManagerScript.GetString(androidAddress);
 
 
             //アーケードとドッジボールの地匣がないとAppli表示されない
@@ -205,13 +205,12 @@ public class TitleIcon : MonoBehaviour
     public void TapLine()
     {
         //アクセス権限確認（権限ないときはリターン）.ずかんからとってきてる
-        GameObject permissionManager = GameObject.Find("permissionChecker");
-        permissionChecker cSC = permissionManager.GetComponent<permissionChecker>();
+        permissionChecker permissionCheckerScript = GameObject.Find("permissionChecker").GetComponent<permissionChecker>();
         // Posting needs a saved screenshot, so without storage write permission an error is shown
         // and nothing is posted.
-        if (!cSC.getPermission("android.permission.WRITE_EXTERNAL_STORAGE"))
+        if (!permissionCheckerScript.getPermission("android.permission.WRITE_EXTERNAL_STORAGE"))
         {
-            cSC.showWritePersissionError();
+            permissionCheckerScript.showWritePermissionError();
             return;
         }
 
@@ -223,11 +222,10 @@ public class TitleIcon : MonoBehaviour
     public void TapTwitter()
     {
         //アクセス権限確認（権限ないときはリターン）.ずかんからとってきてる
-        GameObject permissionManager = GameObject.Find("permissionChecker");
-        permissionChecker cSC = permissionManager.GetComponent<permissionChecker>();
-        if (!cSC.getPermission("android.permission.WRITE_EXTERNAL_STORAGE"))
+        permissionChecker permissionCheckerScript = GameObject.Find("permissionChecker").GetComponent<permissionChecker>();
+        if (!permissionCheckerScript.getPermission("android.permission.WRITE_EXTERNAL_STORAGE"))
         {
-            cSC.showWritePersissionError();
+            permissionCheckerScript.showWritePermissionError();
             return;
         }
 
@@ -238,11 +236,10 @@ public class TitleIcon : MonoBehaviour
     public void TapFacebook()
     {
         //アクセス権限確認（権限ないときはリターン）.ずかんからとってきてる
-        GameObject permissionManager = GameObject.Find("permissionChecker");
-        permissionChecker cSC = permissionManager.GetComponent<permissionChecker>();
-        if (!cSC.getPermission("android.permission.WRITE_EXTERNAL_STORAGE"))
+        permissionChecker permissionCheckerScript = GameObject.Find("permissionChecker").GetComponent<permissionChecker>();
+        if (!permissionCheckerScript.getPermission("android.permission.WRITE_EXTERNAL_STORAGE"))
         {
-            cSC.showWritePersissionError();
+            permissionCheckerScript.showWritePermissionError();
             return;
         }
 
@@ -253,11 +250,10 @@ public class TitleIcon : MonoBehaviour
     public void TapWechat()
     {
         //アクセス権限確認（権限ないときはリターン）.ずかんからとってきてる
-        GameObject permissionManager = GameObject.Find("permissionChecker");
-        permissionChecker cSC = permissionManager.GetComponent<permissionChecker>();
-        if (!cSC.getPermission("android.permission.WRITE_EXTERNAL_STORAGE"))
+        permissionChecker permissionCheckerScript = GameObject.Find("permissionChecker").GetComponent<permissionChecker>();
+        if (!permissionCheckerScript.getPermission("android.permission.WRITE_EXTERNAL_STORAGE"))
         {
-            cSC.showWritePersissionError();
+            permissionCheckerScript.showWritePermissionError();
             return;
         }
 
@@ -268,11 +264,10 @@ public class TitleIcon : MonoBehaviour
     public void TapWeibo()
     {
         //アクセス権限確認（権限ないときはリターン）.ずかんからとってきてる
-        GameObject permissionManager = GameObject.Find("permissionChecker");
-        permissionChecker cSC = permissionManager.GetComponent<permissionChecker>();
-        if (!cSC.getPermission("android.permission.WRITE_EXTERNAL_STORAGE"))
+        permissionChecker permissionCheckerScript = GameObject.Find("permissionChecker").GetComponent<permissionChecker>();
+        if (!permissionCheckerScript.getPermission("android.permission.WRITE_EXTERNAL_STORAGE"))
         {
-            cSC.showWritePersissionError();
+            permissionCheckerScript.showWritePermissionError();
             return;
         }
 
@@ -283,11 +278,10 @@ public class TitleIcon : MonoBehaviour
     public void TapKakao()
     {
         //アクセス権限確認（権限ないときはリターン）.ずかんからとってきてる
-        GameObject permissionManager = GameObject.Find("permissionChecker");
-        permissionChecker cSC = permissionManager.GetComponent<permissionChecker>();
-        if (!cSC.getPermission("android.permission.WRITE_EXTERNAL_STORAGE"))
+        permissionChecker permissionCheckerScript = GameObject.Find("permissionChecker").GetComponent<permissionChecker>();
+        if (!permissionCheckerScript.getPermission("android.permission.WRITE_EXTERNAL_STORAGE"))
         {
-            cSC.showWritePersissionError();
+            permissionCheckerScript.showWritePermissionError();
             return;
         }
 

@@ -11,7 +11,7 @@ public class permissionChecker : MonoBehaviour {
 	{
 		// Needs an active object named "localizeManager" with that component.
 		localizeManager lm = GameObject.Find ("localizeManager").GetComponent<localizeManager> ();
-		// The dialog shows this stored text, so call this before showWritePersissionError.
+		// The dialog shows this stored text, so call this before showWritePermissionError.
 		writePermissionError = lm.GetString ("STR_ANDROID_STORAGE_ERROR");
 
 		Debug.Log("CheckPermission...");
@@ -38,7 +38,7 @@ public class permissionChecker : MonoBehaviour {
 		return false;
 	}
 
-	public void showWritePersissionError()
+	public void showWritePermissionError()
 	{
 		//Storegによって使うモーダル表示を変えたかったので、下記使用。
 		string buttonText = GameObject.Find ("IAPManager").GetComponent<Purchaser> ().okButtonText;
