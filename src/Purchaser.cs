@@ -749,10 +749,10 @@ public class Purchaser : MonoBehaviour, IStoreListener
 				GameObject.Find("Review_button_no").GetComponent<BoxCollider2D>().enabled = true;
 			}
 
-			IconManager sIconMana = GameObject.Find ("IconManager").GetComponent<IconManager>();
-			sIconMana.SetIsPopup(false);
-			sIconMana.SetAlpha(false);
-			sIconMana.SetIsOpenMenu(false);
+			IconManager iconManagerScript = GameObject.Find ("IconManager").GetComponent<IconManager>();
+			iconManagerScript.SetIsPopup(false);
+			iconManagerScript.SetAlpha(false);
+			iconManagerScript.SetIsOpenMenu(false);
 
 			GameObject.Find("SetColliderGrp").BroadcastMessage ("SetBoxCollider", SendMessageOptions.DontRequireReceiver);
 

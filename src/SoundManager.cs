@@ -61,10 +61,10 @@ public class SoundManager : MonoBehaviour
 	
 	void Awake()
 	{
-		sourceBGM = gameObject.AddComponent<AudioSource>() as AudioSource;
+		sourceBGM = gameObject.AddComponent<AudioSource>();
 		for(int i = 0; i < SE_MAX; i++)
 		{
-			sourceSE[i] = gameObject.AddComponent<AudioSource>() as AudioSource;
+			sourceSE[i] = gameObject.AddComponent<AudioSource>();
 		}
 		// Stays alive across scene loads, so the audio sources are only created once.
 		DontDestroyOnLoad (gameObject);

@@ -18,10 +18,10 @@ public class VipTrophyButton : MonoBehaviour
     {
         SetRank();
 
-        IconManager sIconMana = GameObject.Find("IconManager").GetComponent<IconManager>();
-        sIconMana.SetIsPopup(false);
-        sIconMana.SetAlpha(false);
-        sIconMana.SetIsOpenMenu(false);
+        IconManager iconManagerScript = GameObject.Find("IconManager").GetComponent<IconManager>();
+        iconManagerScript.SetIsPopup(false);
+        iconManagerScript.SetAlpha(false);
+        iconManagerScript.SetIsOpenMenu(false);
 
         GameObject.Find("SetColliderGrp").BroadcastMessage("SetBoxCollider", SendMessageOptions.DontRequireReceiver);
     }
