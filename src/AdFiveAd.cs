@@ -48,7 +48,7 @@ public class AdFiveAd : MonoBehaviour
         // Only a READY ad is shown; otherwise this request displays nothing.
         if (interstitial.GetState() == FiveAdState.READY)
         {
-            bool returnValue = interstitial.Show();
+            interstitial.Show();
         }
 
         // 読み込み中の枠はそのまま待つ

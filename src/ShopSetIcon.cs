@@ -38,9 +38,9 @@ public class ShopSetIcon : MonoBehaviour
         {
             // The sold-out mark is parented to this button's parent, not to the button, so it sits
             // at the parent's position.
-            var newObj = (GameObject)Instantiate(soldOutObj, transform.parent.transform.position, Quaternion.identity);
+            var newObj = (GameObject)Instantiate(soldOutObj, transform.parent.position, Quaternion.identity);
 
-            newObj.transform.SetParent(transform.parent.transform);
+            newObj.transform.SetParent(transform.parent);
         }
 
         //ロック中でなければ条件表示を消しちゃう
@@ -115,22 +115,22 @@ public class ShopSetIcon : MonoBehaviour
                 gameManagerScript.SetShopState(buttonType, GameManager.SHOP_STATE.SOLD_OUT);
 
                 //売り切れの印出しちゃう
-                var newObj = (GameObject)Instantiate(soldOutObj, transform.parent.transform.position, Quaternion.identity);
+                var newObj = (GameObject)Instantiate(soldOutObj, transform.parent.position, Quaternion.identity);
 
                 // Spawned under the parent so it shares the button's layout.
-                newObj.transform.SetParent(transform.parent.transform);
+                newObj.transform.SetParent(transform.parent);
 
                 // Only a fresh purchase plays the grow-and-shrink animation; marks made in Start
                 // stay static.
                 newObj.GetComponent<SoldOut>().SetIsMove();
 
                 //インテリアに置いてあるやつ見た目更新しちゃう
-                GameObject[] obj = GameObject.FindGameObjectsWithTag("InteriorSet");
+                GameObject[] interiors = GameObject.FindGameObjectsWithTag("InteriorSet");
 
-                foreach (GameObject oScale in obj)
+                foreach (GameObject interior in interiors)
                 {
                     // Every placed interior refreshes so the bought item shows at once.
-                    oScale.GetComponent<InteriorSet>().SetUpInterior(false);
+                    interior.GetComponent<InteriorSet>().SetUpInterior(false);
                 }
 
                 soundManagerScript.PlaySE(SoundManager.SE.BUY);

@@ -149,9 +149,8 @@ public class TitleManager : MonoBehaviour
         }
 
         //ゲーム回数足しておく
-        GameObject gameObj = GameObject.Find("GameManager");
         // Counted once per start, before this title object is destroyed.
-        gameObj.GetComponent<GameManager>().AddReviewCount();
+        GameObject.Find("GameManager").GetComponent<GameManager>().AddReviewCount();
 
         //次のシーンに切り替える処理
         Destroy(this.gameObject);

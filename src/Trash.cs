@@ -84,9 +84,7 @@ public class Trash : MonoBehaviour
                 //クリックしたら力加える
                 movePower.y = Random.Range(800.0f, 1500.0f);
 
-                float moveX = Random.Range(300.0f, 900.0f);
-
-                movePower.x = moveX;
+                movePower.x = Random.Range(300.0f, 900.0f);
 
                 if (Random.Range(0, 100) < 50)
                 {
